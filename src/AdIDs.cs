@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class AdIDs : MonoBehaviour {
+
+	/// <summary>
+	/// Key names, one per static field below. The fields hold the values and defaults the rest of
+	/// the ad layer reads.
+	/// </summary>
+	public const string ADMOB = "AdmobID";
+	public const string APPODEAL = "AppodealKey";
+	public const string XML_LINK = "XmlUrl";
+	public const string BACKUP_XML_LINK = "BackUpXmlUrl";
+	public const string RESOURCES_XML = "LocalXmlFileName";
+	public const string XML_ID_PREF = "XmlID";
+	public const string IS_PORTRAIT = "IsPortraitGame";
+	public const string NEXT_LEVEL = "NextLevel";
+	public const string NEXT_LEVEL_LOADTIME = "LevelLoadTime";
+	public const string AD_DELAY_TIME = "AdDelayTime";
+	public const string PLAYGAMESERVICES_ID = "ClientID";
+	public const string LEADERBOARD_ID = "LeaderBoardID";
+
+	public const string GAME_URL = "MarketLink";
+	public const string GAME_NAME = "GameName";
+	public const string GAME_CAPTION = "GameCaption";
+	public const string GAME_ICON_URL = "GameIconURL";
+	public const string GAME_DESCRIPTION = "GameDescription";
+	public const string GAME_PACKAGE_NAME = "GamePackageName";
+	public const string INAPPBILLING_KEY = "GoogleIABKey";
+
+	public static string Admob_ID;
+	public static string AppodealKey;
+	public static string XML_Url = "https://s3-us-west-2.amazonaws.com/xmltimuz/allcomman.xml";
+	public static string Backup_XML_Url = "http://bribevia.example/mg/allcomman.xml";
+	public static string Resources_XML_FileName = "allcomman";
+	public static int Xml_ID = 2;
+	public static bool IsPortraitGame = true;
+	public static string NextLevel = "Menu";
+	public static float NextLevelLoadTime = 0.5f;
+	/// <summary>
+	/// Minimum gap in seconds between interstitials in OBMENOAdsManager.ShowAd. The AdMob reload is
+	/// also scheduled 15 s before this runs out: 90 - 15 = 75 s after a show.
+	/// </summary>
+	public static float AdDelayTime = 90f;
+	public static string ClientID =  "YOUR_PLAY_GAMES_CLIENT_ID";
+	public static string LeaderBoardID = "YOUR_LEADERBOARD_ID";
+
+	public static string GameUrl = string.Empty;
+	public static string GameName = string.Empty;
+	public static string GameCaption = string.Empty;
+	public static string IconURL = string.Empty;
+	public static string Description = string.Empty;
+	public static string GamePackageName = "com.calvivia.archery3d";
+	public static string GoogleIABKey = "YOUR_GOOGLE_IAB_PUBLIC_KEY";
+
+	/// <summary>
+	/// Called from OBMENOAdsManager.Awake before Appodeal is initialized, so AppodealKey must be
+	/// filled by then.
+	/// </summary>
+	public static void GetAllIDs()
+	{
+		OBMENOReadXML.GetAdDetails();
+	}
+
+}

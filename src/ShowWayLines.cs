@@ -20,7 +20,7 @@ public class ShowWayLines : MonoBehaviour
             {
                 if (pos != Vector3.zero)
                 {
-                    Debug.DrawRay(pos, t.position, color);
+                    Debug.DrawLine(pos, t.position, color);
                 }
                 pos = t.position;
             }

@@ -1,0 +1,7 @@
+public enum GameState
+{
+	MENU,
+	GAME_PLAY,
+	LEVEL_COMPLETE,
+	LEVEL_FAIL
+}

@@ -78,6 +78,7 @@ public class GameManager : MonoBehaviour {
 	public int CurrentLevel;
 	public int TargetSale;
 	public int SalesFinihed;
+	public float LevelTime;
 
 	
 	private bool LevelCompleted;
@@ -235,6 +236,7 @@ public class GameManager : MonoBehaviour {
 			TaskText.text = "Sell "+TargetSale+" Ice Creams";
 		
 		Invoke("HideTask",5);
+		Invoke("LevelFail",LevelTime);
 		
 		GuiTextureSizer(CoolBar,360,68);
 		ColdBarMaxWidth = CoolBar.pixelInset.width;

@@ -188,7 +188,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			Debug.Log("Sound: " + (clip ? clip.name : "nothing") + (loop ? " (loop)" : ""));
+			Debug.Log("Sound: " + (clip ? clip.name : "nothing"));
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)

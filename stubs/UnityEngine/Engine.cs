@@ -76,12 +76,22 @@ namespace UnityEngine
 			timers.RemoveAll(t => t.owner != null && t.owner.destroyed);
 			Application.loadedLevelName = name;
 			if (scenes.TryGetValue(name, out Action build))
+				Build(() => { build(); return null; });
+		}
+
+		// Objects made by a scene or prefab builder wake once it is done, their fields set.
+		internal static GameObject Build(Func<GameObject> build)
+		{
+			building++;
+			try
 			{
-				building++;
-				build();
-				building--;
+				return build();
 			}
-			Awaken();
+			finally
+			{
+				building--;
+				Awaken();
+			}
 		}
 
 		public static void Frames(int count)
@@ -172,7 +182,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Debug.LogError(e);
+				LogException(e);
 				return;
 			}
 			if (!more)
@@ -244,9 +254,15 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Debug.LogError(e.InnerException);
+				LogException(e.InnerException);
 			}
 			return true;
+		}
+
+		static void LogException(Exception e)
+		{
+			string[] stack = (e.StackTrace ?? "").Split('\n');
+			Debug.LogError(e.GetType().Name + ": " + e.Message + " " + stack[0].Trim());
 		}
 
 		static MethodInfo Method(Type type, string name)

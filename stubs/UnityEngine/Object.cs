@@ -42,11 +42,8 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			GameObject prefab = (GameObject)original;
-			Engine.building++;
-			GameObject copy = prefab.builder();
-			Engine.building--;
+			GameObject copy = Engine.Build(prefab.builder);
 			copy.name = prefab.name + "(Clone)";
-			Engine.Awaken();
 			return copy;
 		}
 
@@ -90,10 +87,17 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Component
 		{
+			T[] found = FindObjectsOfType<T>();
+			return found.Length > 0 ? found[0] : null;
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			List<T> found = new List<T>();
 			foreach (GameObject go in Engine.objects)
-				if (go.activeInHierarchy && go.GetComponent<T>() is T found)
-					return found;
-			return null;
+				if (go.activeInHierarchy && go.GetComponent<T>() is T c)
+					found.Add(c);
+			return found.ToArray();
 		}
 	}
 

@@ -13,18 +13,18 @@ public static class Host
 {
 	public const string FirstScene = "Splash";
 
-	public static void Start(bool online)
+	public static void Start(bool online, string dataPath = null)
 	{
 		Engine.Reset();
 		Screen.width = 1280;
 		Screen.height = 800;
-		Application.dataPath = SourceFolder();
+		Application.dataPath = dataPath ?? SourceFolder();
 		Application.internetReachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		Scenes.Register();
 		Engine.Load(FirstScene);
 	}
 
-	static string SourceFolder()
+	public static string SourceFolder()
 	{
 		for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
 			if (File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))

@@ -427,6 +427,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		AdIDs.IsPortraitGame	=	bool.Parse(xmlDoc.SelectNodes("adsetup/IsPortraitGame")[0].InnerText);
 		AdIDs.NextLevel			=	xmlDoc.SelectNodes("adsetup/NextLevel")[0].InnerText;
 		AdIDs.NextLevelLoadTime	=	float.Parse(xmlDoc.SelectNodes("adsetup/LevelLoadTime")[0].InnerText);
+		AdIDs.AdDelayTime		=	float.Parse(xmlDoc.SelectNodes("adsetup/AdDelayTime")[0].InnerText);
 		AdIDs.ClientID			=	xmlDoc.SelectNodes("adsetup/ClientID")[0].InnerText;
 		AdIDs.LeaderBoardID		=	xmlDoc.SelectNodes("adsetup/LeaderBoardID")[0].InnerText;
 		AdIDs.GameUrl			=	xmlDoc.SelectNodes("adsetup/MarketLink")[0].InnerText;

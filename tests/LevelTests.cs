@@ -38,8 +38,8 @@ public class LevelTests : IDisposable
 		Assert.Equal(1, game.CurrentLevel);
 		Assert.Same(game.JacKDressMat[2], game.JackDress.material);
 		Assert.Same(game.JackCapMat[2], game.JackCap.material);
-		Assert.True(game.FrontParts[2].activeSelf && game.BodyParts[2].activeSelf);
-		Assert.False(game.FrontParts[0].activeSelf || game.BodyParts[0].activeSelf);
+		Assert.True(game.FrontParts[2].activeInHierarchy && game.BodyParts[2].activeInHierarchy);
+		Assert.False(game.FrontParts[0].activeInHierarchy || game.BodyParts[0].activeInHierarchy);
 		Assert.Contains("text TaskText \"Sell 1 Ice Cream\"", Show());
 		Assert.Contains("texture Help", Show());
 		Assert.False(Logged("webViewClass: rate"));
@@ -102,7 +102,7 @@ public class LevelTests : IDisposable
 		Host.Run("wait 0.1");
 		Assert.Equal(1, game.SalesFinihed);
 		Assert.Equal(money, PlayerPrefs.GetInt("TodaySale"));
-		Assert.True(GameObject.Find(particles).particleSystem.isPlaying);
+		Assert.True(Logged("Particles: " + particles));
 		Assert.Contains("text MoneyFloat \"+" + money + "$\"", Show());
 		Assert.Contains("text SalesText \"1/2\"", Show());
 		Host.Run("wait 1");
@@ -132,7 +132,7 @@ public class LevelTests : IDisposable
 	{
 		Play(1);
 		Deliver point = GameObject.Find("DeliverPoint1").GetComponent<Deliver>();
-		Assert.Single(point.Customers, customer => customer.activeSelf);
+		Assert.Single(point.Customers, customer => customer.activeInHierarchy);
 		Assert.False(point.Customer.animation.IsPlaying("Call"));
 		GameObject.Find("Player").transform.position = new Vector3(40, 0, -20);
 		Host.Run("wait 0.1");
@@ -144,7 +144,7 @@ public class LevelTests : IDisposable
 		Assert.True(point.Customer.animation.IsPlaying("CycleHit"));
 		Host.Run("goto Tree");
 		Host.Run("wait 0.1");
-		Assert.True(GameObject.Find("Leaves").particleSystem.isPlaying);
+		Assert.True(Logged("Particles: Leaves"));
 	}
 
 	[Fact]

@@ -199,11 +199,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying;
-
 		public void Play()
 		{
-			isPlaying = true;
 			Debug.Log("Particles: " + name);
 		}
 	}

@@ -94,7 +94,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Frames(int count)
+		static void Frames(int count)
 		{
 			for (int i = 0; i < count; i++)
 				Frame();

@@ -13,9 +13,16 @@ public static class Program
 		{
 			if (Console.IsInputRedirected)
 				Console.WriteLine("> " + line);
-			string said = Host.Run(line);
-			if (said != "")
-				Console.WriteLine(said);
+			try
+			{
+				string said = Host.Run(line);
+				if (said != "")
+					Console.WriteLine(said);
+			}
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+			{
+				Console.WriteLine("cannot do \"" + line + "\": " + e.Message);
+			}
 		}
 	}
 }

@@ -73,7 +73,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.transform.root.gameObject.kept)
 					Object.Destroy(go);
-			timers.RemoveAll(t => t.owner != null && t.owner.destroyed);
 			Application.loadedLevelName = name;
 			if (scenes.TryGetValue(name, out Action build))
 				Build(() => { build(); return null; });
@@ -94,15 +93,10 @@ namespace UnityEngine
 			}
 		}
 
-		static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-				Frame();
-		}
-
 		public static void Seconds(float seconds)
 		{
-			Frames((int)Math.Round(seconds / FrameTime));
+			for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+				Frame();
 		}
 
 		public static void Click(Vector2 point)
@@ -132,7 +126,15 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			List<Action> actions = nextFrame;
 			nextFrame = new List<Action>();
-			actions.ForEach(a => a());
+			foreach (Action action in actions)
+				try
+				{
+					action();
+				}
+				catch (Exception e)
+				{
+					LogException(e);
+				}
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && Alive(b))
 				{

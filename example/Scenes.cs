@@ -174,8 +174,9 @@ public static class Scenes
 		Text("GreetText", hud, 0.45f, 0.65f);
 
 		GameObject pause = Make("PParent");
-		Texture("PBG", pause, 0.24f, -1.4f);
-		Texture("PSettings", pause, 0.62f, 0.33f, 100, 84);
+		GameObject background = Texture("PBG", pause, 0.24f, -1.4f).gameObject;
+		// Rides on PBG: lands at (0.62, 0.33) when PBG slides in to y 0.13.
+		Texture("PSettings", background, 0.62f, -1.2f, 100, 84);
 		foreach (string name in new[] { "PHome", "PResume", "PRestart", "PMgames", "PSound" })
 			Texture(name, pause, 0, 0);
 
@@ -193,8 +194,8 @@ public static class Scenes
 
 		if (level == 1)
 		{
-			Texture("Help", null, 0, 0);
-			Texture("Start", null, 0.42f, 0.1f);
+			GameObject help = Texture("Help", null, 0, 0).gameObject;
+			Texture("Start", help, 0.42f, 0.1f);
 		}
 		foreach (string name in new[] { "SuperPart", "WowPart", "NotBadPart" })
 			Make(name).AddComponent<ParticleSystem>();

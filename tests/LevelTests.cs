@@ -42,9 +42,11 @@ public class LevelTests : IDisposable
 		Assert.False(game.FrontParts[0].activeInHierarchy || game.BodyParts[0].activeInHierarchy);
 		Assert.Contains("text TaskText \"Sell 1 Ice Cream\"", Show());
 		Assert.Contains("texture Help", Show());
+		Assert.Contains("texture Start", Show());
 		Assert.False(Logged("webViewClass: rate"));
 		Host.Run("wait 2.1");
 		Assert.DoesNotContain("texture Help", Show());
+		Assert.DoesNotContain("texture Start", Show());
 		Host.Run("wait 3");
 		Assert.DoesNotContain("TaskText", Show());
 	}
@@ -196,10 +198,14 @@ public class LevelTests : IDisposable
 		Host.Run("wait 2");
 		Assert.Equal(cold, game.ColdLevel);
 		Assert.Contains("texture PResume", Show());
+		Assert.Contains("texture PSettings (794, 264, 100 x 84)", Show());
 		Assert.DoesNotContain("PauseHUD", Show());
 		Host.Run("click PResume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Contains("texture PauseHUD", Show());
+		Host.Run("wait 0.5");
+		Rect settings = game.PSettings.GetScreenRect();
+		Assert.True(settings.y + settings.height < 0);
 	}
 
 	// Reaches a level's panel: the pause menu, level complete or level fail.

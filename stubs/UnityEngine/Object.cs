@@ -279,7 +279,20 @@ namespace UnityEngine
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
-		public Vector3 position;
+		Vector3 worldPosition;
+
+		// Setting the position moves the children (and theirs) by the same offset.
+		public Vector3 position
+		{
+			get { return worldPosition; }
+			set
+			{
+				Vector3 offset = value - worldPosition;
+				worldPosition = value;
+				foreach (Transform child in children)
+					child.position += offset;
+			}
+		}
 		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Quaternion rotation = Quaternion.identity;
 

@@ -346,6 +346,7 @@ public class GameManager : MonoBehaviour {
 		if(PResume.GetScreenRect().Contains(Input.mousePosition)&& PParent.activeInHierarchy )
 		{
 			Time.timeScale=1.0f;
+			CancelInvoke("CallThePause");
 			inGameHUD.SetActive(true);
 			
 			iTween.MoveTo(PHome.gameObject,iTween.Hash("x", 0.43, "y", -0.4,"time",0.1,"easetype", iTween.EaseType.spring));

@@ -206,6 +206,12 @@ public class LevelTests : IDisposable
 		Host.Run("wait 0.5");
 		Rect settings = game.PSettings.GetScreenRect();
 		Assert.True(settings.y + settings.height < 0);
+		// A resume before the pause has settled keeps the game running.
+		Host.Run("click PauseHUD");
+		Host.Run("wait 0.3");
+		Host.Run("click PResume");
+		Host.Run("wait 1");
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	// Reaches a level's panel: the pause menu, level complete or level fail.

@@ -56,23 +56,25 @@ public class OBMENOReadXML : OBMENOMoreGames
 		{
 			WWW www = new WWW (AdIDs.XML_Url);
 			yield return www;
-			if(www.error == null)
+			string error = www.error;
+			if(error == null)
 			{
 				xmlDoc = new XmlDocument();
 				xmlDoc.XmlResolver = null;
-				xmlDoc.LoadXml(www.text);  // load the file.
+				try { xmlDoc.LoadXml(www.text); } catch(XmlException ex) { error = ex.Message; }  // load the file.
 			}	
-			else	//backup url
+			if(error != null)	//backup url
 			{
 				www = new WWW (AdIDs.Backup_XML_Url);
 				yield return www;
-				if(www.error == null)
+				error = www.error;
+				if(error == null)
 				{
 					xmlDoc = new XmlDocument();
 					xmlDoc.XmlResolver = null;
-					xmlDoc.LoadXml(www.text);
+					try { xmlDoc.LoadXml(www.text); } catch(XmlException ex) { error = ex.Message; }
 				}
-				else				//Load to local xml
+				if(error != null)				//Load to local xml
 				{
 					LoadLocalXML();
 				}

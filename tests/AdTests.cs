@@ -116,8 +116,11 @@ public class AdTests : IDisposable
 	[InlineData("/primary.xml", "Primary")]
 	[InlineData("/backup.xml", "Backup")]
 	[InlineData(null, "Sample+Play+Studio")]
-	public void OnlineConfigComesFromPrimaryElseBackupElseLocal(string served, string publisher)
+	[InlineData("/backup.xml", "Backup", "<html><head><meta charset='utf-8'></head><body>Service unavailable</body></html>")]
+	public void OnlineConfigComesFromPrimaryElseBackupElseLocal(string served, string publisher, string primaryPage = null)
 	{
+		if (primaryPage != null)
+			files["/primary.xml"] = primaryPage;
 		if (served != null)
 			files[served] = Config(publisher, false);
 		OBMENOAdsManager ads = Start(true);

@@ -299,9 +299,9 @@ public class OBMENOReadXML : OBMENOMoreGames
 		{
 			BribeviaDebug.LogError("Bribevia XML reading error please check resources xml file name with the name you have given "+ex.Message);
 		}
-		catch(Exception)
+		catch(Exception ex)
 		{
-			Debug.Log("Exception ");
+			BribeviaDebug.LogError("Exception "+ex.Message);
 		}
 	}
 

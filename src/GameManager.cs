@@ -139,25 +139,25 @@ public class GameManager : MonoBehaviour {
 		
 		
 		BgSource = GameObject.FindWithTag("MainCamera").GetComponent<AudioSource>();
-		TimerBG = GameObject.Find("TimerBG").guiTexture as GUITexture;  TimerBG.transform.position = new Vector2(0.79f,0.896f);
-		DollerBG = GameObject.Find("DollerBG").guiTexture as GUITexture; DollerBG.transform.position = new Vector2(0.67f,0.887f);
+		TimerBG = GameObject.Find("TimerBG").guiTexture;  TimerBG.transform.position = new Vector2(0.79f,0.896f);
+		DollerBG = GameObject.Find("DollerBG").guiTexture; DollerBG.transform.position = new Vector2(0.67f,0.887f);
 		GuiTextureSizer(TimerBG,168,56);
 		GuiTextureSizer(DollerBG,144,76);
 		
-		inGameHUD = GameObject.Find("inGame").gameObject;
+		inGameHUD = GameObject.Find("inGame");
 		
-		FreezNow = GameObject.Find("FreezNow").guiTexture as GUITexture;
-		CoolingDown = GameObject.Find("CoolingDown").guiTexture as GUITexture;
+		FreezNow = GameObject.Find("FreezNow").guiTexture;
+		CoolingDown = GameObject.Find("CoolingDown").guiTexture;
 		
 		
-		PParent = GameObject.Find("PParent").gameObject;
-		PBG = GameObject.Find("PBG").guiTexture as GUITexture; 
-		PHome = GameObject.Find("PHome").guiTexture as GUITexture; PHome.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
-		PResume = GameObject.Find("PResume").guiTexture as GUITexture; PResume.transform.position = new Vector3(0.74f, -0.76f, -205.6f);
-		PSettings = GameObject.Find("PSettings").guiTexture as GUITexture;
-		PRestart = GameObject.Find("PRestart").guiTexture as GUITexture; PRestart.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
-		PMgames = GameObject.Find("PMgames").guiTexture as GUITexture; PMgames.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
-		PSound = GameObject.Find("PSound").guiTexture as GUITexture; PSound.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
+		PParent = GameObject.Find("PParent");
+		PBG = GameObject.Find("PBG").guiTexture; 
+		PHome = GameObject.Find("PHome").guiTexture; PHome.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
+		PResume = GameObject.Find("PResume").guiTexture; PResume.transform.position = new Vector3(0.74f, -0.76f, -205.6f);
+		PSettings = GameObject.Find("PSettings").guiTexture;
+		PRestart = GameObject.Find("PRestart").guiTexture; PRestart.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
+		PMgames = GameObject.Find("PMgames").guiTexture; PMgames.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
+		PSound = GameObject.Find("PSound").guiTexture; PSound.transform.position = new Vector3(0.43f, -0.4f, -205.6f);
 		GuiTextureSizer(PHome,218,84);
 		GuiTextureSizer(PBG,694,580);
 		GuiTextureSizer(PResume,43.2f,43.2f);
@@ -166,15 +166,15 @@ public class GameManager : MonoBehaviour {
 		GuiTextureSizer(PSound,218,84);
 		
 		
-		LCParent = GameObject.Find("LCParent").gameObject;
+		LCParent = GameObject.Find("LCParent");
 		
-		LCNext = GameObject.Find("LCNext").guiTexture as GUITexture; LCNext.transform.position = new Vector3(0.385f, -0.51f,-202.6f);
-		LCBG= GameObject.Find("LCBG").guiTexture as GUITexture;  LCBG.transform.position = new Vector3(0.0f, 0.0f, -300.6f);
-		LCHome= GameObject.Find("LCHome").guiTexture as GUITexture;  LCHome.transform.position = new Vector3(-0.2f, 0.2f, -205.6f);
-		LCmGames= GameObject.Find("LCmGames").guiTexture as GUITexture;  LCmGames.transform.position = new Vector3(1.2f, 0.07f, -205.6f);
-		LCShare= GameObject.Find("LCShare").guiTexture as GUITexture; LCShare.transform.position = new Vector3(1.2f, 0.2f, -205.6f);
-		LCMoney= GameObject.Find("LCMoney").guiText as GUIText;
-		LCTotalSales= GameObject.Find("LCTotalSales").guiText as GUIText;
+		LCNext = GameObject.Find("LCNext").guiTexture; LCNext.transform.position = new Vector3(0.385f, -0.51f,-202.6f);
+		LCBG= GameObject.Find("LCBG").guiTexture;  LCBG.transform.position = new Vector3(0.0f, 0.0f, -300.6f);
+		LCHome= GameObject.Find("LCHome").guiTexture;  LCHome.transform.position = new Vector3(-0.2f, 0.2f, -205.6f);
+		LCmGames= GameObject.Find("LCmGames").guiTexture;  LCmGames.transform.position = new Vector3(1.2f, 0.07f, -205.6f);
+		LCShare= GameObject.Find("LCShare").guiTexture; LCShare.transform.position = new Vector3(1.2f, 0.2f, -205.6f);
+		LCMoney= GameObject.Find("LCMoney").guiText;
+		LCTotalSales= GameObject.Find("LCTotalSales").guiText;
 		
 		GuiTextureSizer(LCNext,329,120);
 		GuiTextureSizer(LCBG,1280,800);
@@ -182,15 +182,15 @@ public class GameManager : MonoBehaviour {
 		GuiTextureSizer(LCmGames,212,84);
 		GuiTextureSizer(LCShare,212,84);
 		
-		LFParent = GameObject.Find("LFParent").gameObject;
+		LFParent = GameObject.Find("LFParent");
 		
-		LFRetry = GameObject.Find("LFRetry").guiTexture as GUITexture; LFRetry.transform.position = new Vector3(0.4f, -0.4f, -205.6f);
-		LFBG= GameObject.Find("LFBG").guiTexture as GUITexture;  LFBG.transform.position = new Vector3(0.0f, 0.0f, -203.6f);
-		LFHome= GameObject.Find("LFHome").guiTexture as GUITexture;  LFHome.transform.position = new Vector3(-0.4f, 0.18f, -205.6f);
-		LFmGames= GameObject.Find("LFmGames").guiTexture as GUITexture;  LFmGames.transform.position = new Vector3(1.4f, 0.18f, -205.6f);
-		LFShare= GameObject.Find("LFShare").guiTexture as GUITexture; LFShare.transform.position = new Vector3(0.64f, -0.67f, -205.6f);
-		LFMoney= GameObject.Find("LFMoney").guiText as GUIText;
-		LFTotalSales= GameObject.Find("LFTotalSales").guiText as GUIText;
+		LFRetry = GameObject.Find("LFRetry").guiTexture; LFRetry.transform.position = new Vector3(0.4f, -0.4f, -205.6f);
+		LFBG= GameObject.Find("LFBG").guiTexture;  LFBG.transform.position = new Vector3(0.0f, 0.0f, -203.6f);
+		LFHome= GameObject.Find("LFHome").guiTexture;  LFHome.transform.position = new Vector3(-0.4f, 0.18f, -205.6f);
+		LFmGames= GameObject.Find("LFmGames").guiTexture;  LFmGames.transform.position = new Vector3(1.4f, 0.18f, -205.6f);
+		LFShare= GameObject.Find("LFShare").guiTexture; LFShare.transform.position = new Vector3(0.64f, -0.67f, -205.6f);
+		LFMoney= GameObject.Find("LFMoney").guiText;
+		LFTotalSales= GameObject.Find("LFTotalSales").guiText;
 		
 		GuiTextureSizer(LFRetry,252,108);
 		GuiTextureSizer(LFBG,1280,800);
@@ -200,17 +200,17 @@ public class GameManager : MonoBehaviour {
 		
 		
 		
-		TaskBG = GameObject.Find("TaskBG").guiTexture as GUITexture;		
+		TaskBG = GameObject.Find("TaskBG").guiTexture;		
 		GuiTextureSizer(TaskBG,544,72);
 		
-		PauseHUD = GameObject.Find("PauseHUD").guiTexture as GUITexture;
+		PauseHUD = GameObject.Find("PauseHUD").guiTexture;
 		
 		GuiTextureSizer(PauseHUD,72,76);
 		
 		PauseHUD.transform.position = new Vector2(0.93f,0.87f);
 		
-		CoolBar = GameObject.Find("CoolBar").guiTexture as GUITexture;
-		CoolBarFrame = GameObject.Find("CoolBarFrame").guiTexture as GUITexture;
+		CoolBar = GameObject.Find("CoolBar").guiTexture;
+		CoolBarFrame = GameObject.Find("CoolBarFrame").guiTexture;
 		CoolBar.transform.position = new Vector3(0.06f,0.882f,1.0f);
 		CoolBarFrame.transform.position = new Vector3(0.01f,0.89f,2.0f);
 		Time.timeScale=1.0f;
@@ -218,10 +218,10 @@ public class GameManager : MonoBehaviour {
 		LevelCompleted = false;
 		LevelFailed = false;
 		
-		ColdLevelText = GameObject.Find("CooldLevel").guiText as GUIText;
-		SalesText = GameObject.Find("SalesText").guiText as GUIText;
-		TaskText = GameObject.Find("TaskText").guiText as GUIText;
-		AlertText = GameObject.Find("AlertText").guiText as GUIText;
+		ColdLevelText = GameObject.Find("CooldLevel").guiText;
+		SalesText = GameObject.Find("SalesText").guiText;
+		TaskText = GameObject.Find("TaskText").guiText;
+		AlertText = GameObject.Find("AlertText").guiText;
 		
 		SalesText.transform.position = new Vector3(0.714f, 0.954f, 2.0f);
 		ColdLevelText.transform.position = new Vector3(0.02f, 0.88f, 2.0f);
@@ -266,8 +266,8 @@ public class GameManager : MonoBehaviour {
 		
 		if(CurrentLevel==1)
 		{
-			HelpBG = GameObject.Find("Help").guiTexture as GUITexture;
-			StartBtn = GameObject.Find("Start").guiTexture as GUITexture;
+			HelpBG = GameObject.Find("Help").guiTexture;
+			StartBtn = GameObject.Find("Start").guiTexture;
 			
 			GuiTextureSizer(HelpBG,1280,800);
 			GuiTextureSizer(StartBtn,192,80);
@@ -587,7 +587,7 @@ public class GameManager : MonoBehaviour {
 		PauseHUD.transform.position = new Vector2(0.93f,1.22f);
 		AudioSource.PlayClipAtPoint(LCAudio,GameObject.FindWithTag("MainCamera").transform.position);
 		
-		BgSource.clip = Resources.Load("LEVEL UP1_LOOP") as AudioClip;;
+		BgSource.clip = Resources.Load("LEVEL UP1_LOOP") as AudioClip;
 		BgSource.Play();
 		
 		
@@ -636,7 +636,7 @@ public class GameManager : MonoBehaviour {
 			
 			PlayerPrefs.SetInt("TotalMoney",PlayerPrefs.GetInt("TotalMoney")+PlayerPrefs.GetInt("TodaySale"));
 			
-			BgSource.clip = Resources.Load("FAIL _NOLOOP") as AudioClip;;
+			BgSource.clip = Resources.Load("FAIL _NOLOOP") as AudioClip;
 			BgSource.Play();
 			BgSource.loop=false;
 			

@@ -126,7 +126,6 @@ namespace UnityEngine
 			active = false;
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy
 		{
 			get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }

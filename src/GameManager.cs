@@ -177,7 +177,7 @@ public class GameManager : MonoBehaviour {
 		LCTotalSales= GameObject.Find("LCTotalSales").guiText;
 		
 		GuiTextureSizer(LCNext,329,120);
-		GuiTextureSizer(LCBG,1280,800);
+		GuiTextureSizer(LCBG,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(LCHome,82,87);
 		GuiTextureSizer(LCmGames,212,84);
 		GuiTextureSizer(LCShare,212,84);
@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour {
 		LFTotalSales= GameObject.Find("LFTotalSales").guiText;
 		
 		GuiTextureSizer(LFRetry,252,108);
-		GuiTextureSizer(LFBG,1280,800);
+		GuiTextureSizer(LFBG,buildTexPageWidth,buildTexPageHeight);
 		GuiTextureSizer(LFHome,82,87);
 		GuiTextureSizer(LFmGames,82,87);
 		GuiTextureSizer(LFShare,64,64);
@@ -269,7 +269,7 @@ public class GameManager : MonoBehaviour {
 			HelpBG = GameObject.Find("Help").guiTexture;
 			StartBtn = GameObject.Find("Start").guiTexture;
 			
-			GuiTextureSizer(HelpBG,1280,800);
+			GuiTextureSizer(HelpBG,buildTexPageWidth,buildTexPageHeight);
 			GuiTextureSizer(StartBtn,192,80);
 			
 			Invoke("HelpOff",2);
@@ -453,7 +453,7 @@ public class GameManager : MonoBehaviour {
 			
 			LevelCompleted=true;
 			gameObject.SendMessage("HideControlls");
-			rigidbody.velocity= new Vector3(0,0,0);
+			rigidbody.velocity= Vector3.zero;
 			Invoke("LevelComplet",2.0f);
 			
 			//show add when level complete	... 

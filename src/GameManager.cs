@@ -291,9 +291,9 @@ public class GameManager : MonoBehaviour {
 	// Update is called once per frame
 	void  Update ()
 	{
-		Rect CurrentColdBarWidth = CoolBar.pixelInset;
-		CurrentColdBarWidth.width = ColdBarMaxWidth*ColdLevel/100;
-		CoolBar.pixelInset = CurrentColdBarWidth;
+		Rect CurrentColdBarInset = CoolBar.pixelInset;
+		CurrentColdBarInset.width = ColdBarMaxWidth*ColdLevel/100;
+		CoolBar.pixelInset = CurrentColdBarInset;
 		
 		ColdLevelText.text = ColdLevel+"%";
 		
@@ -575,9 +575,9 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight)
 	{
-		guitextureName.pixelInset = new Rect (0, 0, Screen.width * (textureWidth / buildTexPageWidth), Screen.height * (textureHeight / buildTexPageHeight));
+		texture.pixelInset = new Rect (0, 0, Screen.width * (textureWidth / buildTexPageWidth), Screen.height * (textureHeight / buildTexPageHeight));
 	}
 	
 	void LevelComplet()

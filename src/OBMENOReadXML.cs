@@ -91,13 +91,13 @@ public class OBMENOReadXML : OBMENOMoreGames
 
 	void readDataToVariables()
 	{
-		CurrentIDInfo   	= (((((xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID))[0]) as XmlElement) as XmlElement)).Attributes.GetNamedItem("st").Value;
-		CurrentIDPopupInfo  = (((((xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID))[0]) as XmlElement) as XmlElement)).Attributes.GetNamedItem("popupst").Value;
-		PublisherName		= (((xmlDoc.SelectNodes("gameconfigs/publisher"))[0] as XmlElement)).Attributes.GetNamedItem("name").Value;
-		MoreGamesPackageName = (((xmlDoc.SelectNodes("gameconfigs/MoreGames"))[0] as XmlElement)).Attributes.GetNamedItem("url").Value;
+		CurrentIDInfo   	= xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("st").Value;
+		CurrentIDPopupInfo  = xmlDoc.SelectNodes("gameconfigs/g"+AdIDs.Xml_ID)[0].Attributes.GetNamedItem("popupst").Value;
+		PublisherName		= xmlDoc.SelectNodes("gameconfigs/publisher")[0].Attributes.GetNamedItem("name").Value;
+		MoreGamesPackageName = xmlDoc.SelectNodes("gameconfigs/MoreGames")[0].Attributes.GetNamedItem("url").Value;
 		if(xmlDoc.SelectNodes("gameconfigs/Promo").Count > 0)
 		{
-			PromoCode			= (((xmlDoc.SelectNodes("gameconfigs/Promo"))[0] as XmlElement)).Attributes.GetNamedItem("code").Value;
+			PromoCode			= xmlDoc.SelectNodes("gameconfigs/Promo")[0].Attributes.GetNamedItem("code").Value;
 		}
 		
 		Debug.Log("current id info : "+CurrentIDInfo+" :: "+PromoCode);
@@ -117,13 +117,13 @@ public class OBMENOReadXML : OBMENOMoreGames
 		}
 		if(AdIDs.IsPortraitGame)
 		{
-			MoreGamesURL	=	(((xmlDoc.SelectNodes("gameconfigs/mg1"))[0] as XmlElement)).Attributes.GetNamedItem("linkto").Value;
-			ExitPageURL		=	(((xmlDoc.SelectNodes("gameconfigs/mg1"))[0] as XmlElement)).Attributes.GetNamedItem("exitlinkto").Value;
+			MoreGamesURL	=	xmlDoc.SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("linkto").Value;
+			ExitPageURL		=	xmlDoc.SelectNodes("gameconfigs/mg1")[0].Attributes.GetNamedItem("exitlinkto").Value;
 		}
 		else
 		{
-			MoreGamesURL	=	(((xmlDoc.SelectNodes("gameconfigs/mg2"))[0] as XmlElement)).Attributes.GetNamedItem("linkto").Value;
-			ExitPageURL		=	(((xmlDoc.SelectNodes("gameconfigs/mg2"))[0] as XmlElement)).Attributes.GetNamedItem("exitlinkto").Value;
+			MoreGamesURL	=	xmlDoc.SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem("linkto").Value;
+			ExitPageURL		=	xmlDoc.SelectNodes("gameconfigs/mg2")[0].Attributes.GetNamedItem("exitlinkto").Value;
 		}
 		ReadPopupData();
 
@@ -143,27 +143,27 @@ public class OBMENOReadXML : OBMENOMoreGames
 		LevelFailPopup			= new AdDetails();
 
 		#region readmenu
-		MenuPopup.LeftIconURL		=	(((xmlDoc.SelectNodes("gameconfigs/menupopup"))[0] as XmlElement)).Attributes.GetNamedItem("leftlinkto").Value;
-		MenuPopup.RightIconURL		=	(((xmlDoc.SelectNodes("gameconfigs/menupopup"))[0] as XmlElement)).Attributes.GetNamedItem("rightlinkto").Value;
+		MenuPopup.LeftIconURL		=	xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("leftlinkto").Value;
+		MenuPopup.RightIconURL		=	xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("rightlinkto").Value;
 		
-		MenuPopup.LeftIconTextureURL		=	(((xmlDoc.SelectNodes("gameconfigs/menupopup"))[0] as XmlElement)).Attributes.GetNamedItem("lefticonlinkto").Value;
-		MenuPopup.RightIconTextureURL		=	(((xmlDoc.SelectNodes("gameconfigs/menupopup"))[0] as XmlElement)).Attributes.GetNamedItem("righticonlinkto").Value;
+		MenuPopup.LeftIconTextureURL		=	xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("lefticonlinkto").Value;
+		MenuPopup.RightIconTextureURL		=	xmlDoc.SelectNodes("gameconfigs/menupopup")[0].Attributes.GetNamedItem("righticonlinkto").Value;
 		StartCoroutine(saveMenuTextures());
 		#endregion
 		#region read success
-		LevelCompletePopup.LeftIconURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelcompletepopup"))[0] as XmlElement)).Attributes.GetNamedItem("leftlinkto").Value;
-		LevelCompletePopup.RightIconURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelcompletepopup"))[0] as XmlElement)).Attributes.GetNamedItem("rightlinkto").Value;
+		LevelCompletePopup.LeftIconURL		=	xmlDoc.SelectNodes("gameconfigs/levelcompletepopup")[0].Attributes.GetNamedItem("leftlinkto").Value;
+		LevelCompletePopup.RightIconURL		=	xmlDoc.SelectNodes("gameconfigs/levelcompletepopup")[0].Attributes.GetNamedItem("rightlinkto").Value;
 		
-		LevelCompletePopup.LeftIconTextureURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelcompletepopup"))[0] as XmlElement)).Attributes.GetNamedItem("lefticonlinkto").Value;
-		LevelCompletePopup.RightIconTextureURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelcompletepopup"))[0] as XmlElement)).Attributes.GetNamedItem("righticonlinkto").Value;
+		LevelCompletePopup.LeftIconTextureURL		=	xmlDoc.SelectNodes("gameconfigs/levelcompletepopup")[0].Attributes.GetNamedItem("lefticonlinkto").Value;
+		LevelCompletePopup.RightIconTextureURL		=	xmlDoc.SelectNodes("gameconfigs/levelcompletepopup")[0].Attributes.GetNamedItem("righticonlinkto").Value;
 		StartCoroutine(saveLevelCompleteTextures());
 		#endregion
 		#region read fail
-		LevelFailPopup.LeftIconURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelfailpopup"))[0] as XmlElement)).Attributes.GetNamedItem("leftlinkto").Value;
-		LevelFailPopup.RightIconURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelfailpopup"))[0] as XmlElement)).Attributes.GetNamedItem("rightlinkto").Value;
+		LevelFailPopup.LeftIconURL		=	xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("leftlinkto").Value;
+		LevelFailPopup.RightIconURL		=	xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("rightlinkto").Value;
 		
-		LevelFailPopup.LeftIconTextureURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelfailpopup"))[0] as XmlElement)).Attributes.GetNamedItem("lefticonlinkto").Value;
-		LevelFailPopup.RightIconTextureURL		=	(((xmlDoc.SelectNodes("gameconfigs/levelfailpopup"))[0] as XmlElement)).Attributes.GetNamedItem("righticonlinkto").Value;
+		LevelFailPopup.LeftIconTextureURL		=	xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("lefticonlinkto").Value;
+		LevelFailPopup.RightIconTextureURL		=	xmlDoc.SelectNodes("gameconfigs/levelfailpopup")[0].Attributes.GetNamedItem("righticonlinkto").Value;
 		StartCoroutine(saveLevelFailTextures());
 		#endregion
 
@@ -231,11 +231,11 @@ public class OBMENOReadXML : OBMENOMoreGames
 
 		if(AdIDs.IsPortraitGame)
 		{
-			MenuAdImageURL	=	(((xmlDoc.SelectNodes("gameconfigs/mpad"))[0] as XmlElement)).Attributes.GetNamedItem("img1").Value;
+			MenuAdImageURL	=	xmlDoc.SelectNodes("gameconfigs/mpad")[0].Attributes.GetNamedItem("img1").Value;
 		}
 		else
 		{
-			MenuAdImageURL	=	(((xmlDoc.SelectNodes("gameconfigs/mpad"))[0] as XmlElement)).Attributes.GetNamedItem("img2").Value;
+			MenuAdImageURL	=	xmlDoc.SelectNodes("gameconfigs/mpad")[0].Attributes.GetNamedItem("img2").Value;
 		}
 		
 		WWW www = new WWW (MenuAdImageURL);
@@ -255,7 +255,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 
 	public void LoadMarketURL()
 	{
-		string url		= 	(((xmlDoc.SelectNodes("gameconfigs/mpad"))[0] as XmlElement)).Attributes.GetNamedItem("linkto").Value;
+		string url		= 	xmlDoc.SelectNodes("gameconfigs/mpad")[0].Attributes.GetNamedItem("linkto").Value;
 		StartCoroutine(LoadNextLevel(0));
 		Application.OpenURL(url);
 

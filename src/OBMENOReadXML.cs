@@ -244,7 +244,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		{
 			MenuAdTexture  = 	www.texture;
 			isMenuAdShown =		true;
-			createObj();
+			createMenuAd();
 		}
 		else
 		{
@@ -266,7 +266,7 @@ public class OBMENOReadXML : OBMENOMoreGames
 		StartCoroutine(LoadNextLevel(0.5f));
 	}
 
-	void createObj()
+	void createMenuAd()
 	{
 		if (FindObjectOfType<MenuAdButtonHandler>()) {
 			return;

@@ -53,10 +53,10 @@ public class JStore : MonoBehaviour
     void Update()
     {
         if (Input.GetMouseButtonDown(0))
-            MovingControls(Input.mousePosition);
+            CheckStoreButtons(Input.mousePosition);
     }
 
-    void MovingControls(Vector2 position)
+    void CheckStoreButtons(Vector2 position)
     {
         // The checks run in order btn1 to btn6. With overlapping rects, only the first match logs,
         // because the latch then blocks the rest.

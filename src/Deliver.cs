@@ -27,7 +27,7 @@ public class Deliver : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Vector3.Distance(transform.position, Player.transform.position)<25&&!Delivered&&!Customer.animation.IsPlaying("Reject")&&!Delivered&&!Customer.animation.IsPlaying("CycleHit")){
+		if (Vector3.Distance(transform.position, Player.transform.position)<25&&!Delivered&&!Customer.animation.IsPlaying("Reject")&&!Customer.animation.IsPlaying("CycleHit")){
 			Customer.animation.Play("Call");
 			LookAt=new Vector3(Player.transform.position.x,Customer.transform.position.y,Player.transform.position.z);
 			Customer.transform.LookAt(LookAt);
